@@ -39,39 +39,36 @@ public static class Program
     public static string Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int frames = 1;
         try
         {
             switch (words[0])
             {
                 case "click":
                     GameObject.Find(words[1]).SendMessage(words[2]);
-                    Frames(1);
                     break;
                 case "key":
                     Input.Release(Enum.Parse<KeyCode>(words[1]));
-                    Frames(1);
                     break;
                 case "wait":
-                    Frames((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / 0.02));
+                    frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / 0.02);
                     break;
                 case "enter":
                     GameObject.Find(words[1]).SendMessage("OnTriggerEnter", GameObject.Find(words[2]).GetComponent<Collider>());
-                    Frames(1);
                     break;
                 case "speed":
                     Transform car = GameObject.Find(words[1]).transform;
                     car.rigidbody.velocity = car.forward * float.Parse(words[2], CultureInfo.InvariantCulture);
-                    Frames(1);
                     break;
                 case "roll":
                     Transform rolled = GameObject.Find(words[1]).transform;
                     Vector3 angles = rolled.eulerAngles;
                     rolled.rotation = Quaternion.Euler(angles.x, angles.y, float.Parse(words[2], CultureInfo.InvariantCulture));
-                    Frames(1);
                     break;
                 default:
                     throw new FormatException();
             }
+            Frames(frames);
         }
         catch (Exception)
         {

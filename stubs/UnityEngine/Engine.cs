@@ -42,11 +42,15 @@ namespace UnityEngine
                     behaviour.Call("Update");
                 }
             }
-            foreach (MonoBehaviour behaviour in behaviours)
+            // With timeScale 0 no coroutine or repeat steps.
+            if (Time.deltaTime > 0)
             {
-                if (behaviour.gameObject.live && Time.deltaTime > 0)
+                foreach (MonoBehaviour behaviour in behaviours)
                 {
-                    behaviour.Tick();
+                    if (behaviour.gameObject.live)
+                    {
+                        behaviour.Tick();
+                    }
                 }
             }
             Input.released = null;
