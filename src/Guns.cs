@@ -42,7 +42,7 @@ public class Guns : MonoBehaviour
             {
                 // Random.Range with ints excludes the upper bound, so each enemy picks one weapon
                 // once and repeats it, with delay and interval each 0 to 19 seconds.
-                InvokeRepeating(methods[Random.Range(0, 2)], (float)Random.Range(0, 20), Random.Range(0, 20));
+                InvokeRepeating(methods[Random.Range(0, 2)], Random.Range(0, 20), Random.Range(0, 20));
             }
             else
             {
@@ -85,8 +85,7 @@ public class Guns : MonoBehaviour
     {
         if (bombCount > 0)
         {
-            GameObject clonemine = Instantiate(mine, mineSpwnerPoint.position,
-                                    Quaternion.Euler(-90, 0, 0)) as GameObject;
+            Instantiate(mine, mineSpwnerPoint.position, Quaternion.Euler(-90, 0, 0));
             bombCount--;
         }
 
