@@ -16,7 +16,7 @@ public class Guns : MonoBehaviour
     public UILabel bombText;
 
     public Transform mineSpwnerPoint;
-    private GameObject explotion;
+    private GameObject explosion;
 
     void Start()
     {
@@ -51,7 +51,7 @@ public class Guns : MonoBehaviour
             }
         }
 
-        explotion = Resources.Load<GameObject>("exp");
+        explosion = Resources.Load<GameObject>("exp");
     }
 
     public void BlustoffRocket()
@@ -102,7 +102,7 @@ public class Guns : MonoBehaviour
             // The hit, explosion and destroy happen for any missile or mine entering this car's
             // trigger.
             StartCoroutine("ApplyDamage");
-            Instantiate(explotion, other.transform.position, other.transform.rotation);
+            Instantiate(explosion, other.transform.position, other.transform.rotation);
             Destroy(other.collider.gameObject);
         }
     }

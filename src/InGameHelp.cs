@@ -20,7 +20,7 @@ public class InGameHelp : MonoBehaviour
     public static State states = State.on;
 
     public UILabel letMeExplain;
-    private GameObject[] enemys;
+    private GameObject[] enemies;
 
     public UIButton brake;
     public UIButton gas;
@@ -36,7 +36,7 @@ public class InGameHelp : MonoBehaviour
     {
         // Enemies must be collected before StartHelp hides them, because FindGameObjectsWithTag
         // skips inactive objects and they could not be found again.
-        enemys = GameObject.FindGameObjectsWithTag("Enemy");
+        enemies = GameObject.FindGameObjectsWithTag("Enemy");
         StartCoroutine("StartHelp");
 
         // StartCoroutine has already run StartHelp up to its first wait, so enemies are hidden
@@ -51,7 +51,7 @@ public class InGameHelp : MonoBehaviour
 
     IEnumerator StartHelp()
     {
-        foreach (GameObject enemy in enemys)
+        foreach (GameObject enemy in enemies)
         {
             enemy.SetActive(false);
         }
@@ -117,7 +117,7 @@ public class InGameHelp : MonoBehaviour
         bomb.isEnabled = true;
         rocket.isEnabled = true;
         repeat.isEnabled = true;
-        foreach (GameObject enemy in enemys)
+        foreach (GameObject enemy in enemies)
         {
             enemy.SetActive(true);
         }

@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class LapCounter : MonoBehaviour {
 
-    private bool halfWayTriggerActivte;
+    private bool halfWayTriggerActive;
     private int currentLap;
 
     public UILabel posText;
     public UILabel lapText;
     
-    private GameObject[] enemys;
+    private GameObject[] enemies;
     private int position;
 
     private float distance;
@@ -21,18 +21,18 @@ public class LapCounter : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        halfWayTriggerActivte = false;
+        halfWayTriggerActive = false;
         // Lap starts at 1, so lap 4 means three completed laps.
         currentLap = 1;
-        enemys = GameObject.FindGameObjectsWithTag("Enemy");
+        enemies = GameObject.FindGameObjectsWithTag("Enemy");
         position = 1;
 
         distance = 0;
         // The enemy list is fixed here; enemies inactive at Start are never ranked against.
-        waypointsTrackers = new WaypointProgressTracker[enemys.Length];
+        waypointsTrackers = new WaypointProgressTracker[enemies.Length];
         for (int i = 0; i < waypointsTrackers.Length; i++)
         {
-            waypointsTrackers[i] = enemys[i].GetComponent<WaypointProgressTracker>();
+            waypointsTrackers[i] = enemies[i].GetComponent<WaypointProgressTracker>();
         }
         thisTracker = GetComponent<WaypointProgressTracker>();
         
@@ -47,11 +47,11 @@ public class LapCounter : MonoBehaviour {
     {
         if (other.collider.tag == "halfWay")
         {
-            halfWayTriggerActivte = true;
+            halfWayTriggerActive = true;
         }
-        if (other.collider.tag == "finish" && halfWayTriggerActivte)
+        if (other.collider.tag == "finish" && halfWayTriggerActive)
         {
-            halfWayTriggerActivte = false;
+            halfWayTriggerActive = false;
             currentLap++;
             Debug.LogWarning(transform.root.name + " lap: " + currentLap);
             if (transform.root.tag == "Player")
